@@ -60,7 +60,7 @@ namespace DorbeVik
             }
 
             // Serial communication
-            if (rdSerial.Checked)
+            if (rdSerial.Checked && !chkOtherSerialPort.Checked)
             {
                 // -1 means nothing is selected, as while ports are still being listed.
                 if (cbSerialPorts.SelectedIndex != -1)
@@ -76,7 +76,7 @@ namespace DorbeVik
             }
             else
             {
-                if (chkOtherSerialPort.Checked)
+                if (rdSerial.Checked && chkOtherSerialPort.Checked)
                 {
                     if (!txtSerialOther.Text.Trim().Equals(""))
                     {
@@ -703,6 +703,8 @@ namespace DorbeVik
                 // added, and levels already enabled stay on.
                 LoggingRule rule = LogManager.Configuration.LoggingRules[0];
                 rule.EnableLoggingForLevel(newLevel);
+                // Loggers that already exist keep their levels until they are reconfigured.
+                LogManager.ReconfigExistingLoggers();
             }
         }
 
@@ -817,6 +819,9 @@ namespace DorbeVik
                 this.ReaderThread.Abort();
             }
 
+            // Runs an update that the thread queued before it ended, so that it can't come after
+            // the clearing below.
+            Application.DoEvents();
             this.lblOutput.Text = "";
         }
 

@@ -4,6 +4,8 @@ using System.Collections.Generic;
 
 namespace ElriRo.Classes
 {
+    using DorbeVik;
+
     /// <summary>
 	/// Base class for reader communication and capabilities
 	/// </summary>
