@@ -73,6 +73,14 @@ namespace DorbeVik
             this.groupBox4 = new System.Windows.Forms.GroupBox();
             this.lblOutput = new System.Windows.Forms.Label();
             this.btnContactLessPolling = new System.Windows.Forms.Button();
+            this.groupBox5 = new System.Windows.Forms.GroupBox();
+            this.chkStopOnError = new System.Windows.Forms.CheckBox();
+            this.chkHexFormat = new System.Windows.Forms.CheckBox();
+            this.chkAsciiFormat = new System.Windows.Forms.CheckBox();
+            this.chkAnswer78164Format = new System.Windows.Forms.CheckBox();
+            this.btnRunScript = new System.Windows.Forms.Button();
+            this.txtScript = new System.Windows.Forms.TextBox();
+            this.rtbScriptOutput = new System.Windows.Forms.RichTextBox();
             this.groupBox1.SuspendLayout();
             this.groupBox2.SuspendLayout();
             this.groupBox3.SuspendLayout();
@@ -81,6 +89,7 @@ namespace DorbeVik
             ((System.ComponentModel.ISupportInitialize)(this.VeldanixLogo)).BeginInit();
             this.tableLayoutPanel1.SuspendLayout();
             this.groupBox4.SuspendLayout();
+            this.groupBox5.SuspendLayout();
             this.SuspendLayout();
             // 
             // groupBox1
@@ -501,6 +510,7 @@ namespace DorbeVik
             // 
             this.tableLayoutPanel1.ColumnCount = 1;
             this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.tableLayoutPanel1.Controls.Add(this.groupBox5, 0, 4);
             this.tableLayoutPanel1.Controls.Add(this.groupBox4, 0, 3);
             this.tableLayoutPanel1.Controls.Add(this.groupBox3, 0, 2);
             this.tableLayoutPanel1.Controls.Add(this.groupBox1, 0, 0);
@@ -508,12 +518,13 @@ namespace DorbeVik
             this.tableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Top;
             this.tableLayoutPanel1.Location = new System.Drawing.Point(0, 56);
             this.tableLayoutPanel1.Name = "tableLayoutPanel1";
-            this.tableLayoutPanel1.RowCount = 4;
+            this.tableLayoutPanel1.RowCount = 5;
             this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 80F));
             this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 256F));
             this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 96F));
             this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 104F));
-            this.tableLayoutPanel1.Size = new System.Drawing.Size(590, 544);
+            this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 192F));
+            this.tableLayoutPanel1.Size = new System.Drawing.Size(590, 736);
             this.tableLayoutPanel1.TabIndex = 7;
             // 
             // groupBox4
@@ -549,11 +560,99 @@ namespace DorbeVik
             this.btnContactLessPolling.UseVisualStyleBackColor = true;
             this.btnContactLessPolling.Click += new System.EventHandler(this.BtnContactLessPollingClick);
             // 
+            // groupBox5
+            // 
+            this.groupBox5.Controls.Add(this.chkStopOnError);
+            this.groupBox5.Controls.Add(this.chkHexFormat);
+            this.groupBox5.Controls.Add(this.chkAsciiFormat);
+            this.groupBox5.Controls.Add(this.chkAnswer78164Format);
+            this.groupBox5.Controls.Add(this.btnRunScript);
+            this.groupBox5.Controls.Add(this.txtScript);
+            this.groupBox5.Controls.Add(this.rtbScriptOutput);
+            this.groupBox5.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.groupBox5.Location = new System.Drawing.Point(5, 546);
+            this.groupBox5.Margin = new System.Windows.Forms.Padding(5, 2, 5, 2);
+            this.groupBox5.Name = "groupBox5";
+            this.groupBox5.Size = new System.Drawing.Size(580, 188);
+            this.groupBox5.TabIndex = 7;
+            this.groupBox5.TabStop = false;
+            this.groupBox5.Text = "Run an APDU script on a contactless card";
+            // 
+            // chkStopOnError
+            // 
+            this.chkStopOnError.AutoSize = true;
+            this.chkStopOnError.Location = new System.Drawing.Point(12, 20);
+            this.chkStopOnError.Name = "chkStopOnError";
+            this.chkStopOnError.Size = new System.Drawing.Size(88, 17);
+            this.chkStopOnError.TabIndex = 0;
+            this.chkStopOnError.Text = "Stop on error";
+            this.chkStopOnError.UseVisualStyleBackColor = true;
+            // 
+            // chkHexFormat
+            // 
+            this.chkHexFormat.AutoSize = true;
+            this.chkHexFormat.Location = new System.Drawing.Point(112, 20);
+            this.chkHexFormat.Name = "chkHexFormat";
+            this.chkHexFormat.Size = new System.Drawing.Size(84, 17);
+            this.chkHexFormat.TabIndex = 1;
+            this.chkHexFormat.Text = "HEX output";
+            this.chkHexFormat.UseVisualStyleBackColor = true;
+            // 
+            // chkAsciiFormat
+            // 
+            this.chkAsciiFormat.AutoSize = true;
+            this.chkAsciiFormat.Location = new System.Drawing.Point(208, 20);
+            this.chkAsciiFormat.Name = "chkAsciiFormat";
+            this.chkAsciiFormat.Size = new System.Drawing.Size(88, 17);
+            this.chkAsciiFormat.TabIndex = 2;
+            this.chkAsciiFormat.Text = "ASCII output";
+            this.chkAsciiFormat.UseVisualStyleBackColor = true;
+            // 
+            // chkAnswer78164Format
+            // 
+            this.chkAnswer78164Format.AutoSize = true;
+            this.chkAnswer78164Format.Location = new System.Drawing.Point(308, 20);
+            this.chkAnswer78164Format.Name = "chkAnswer78164Format";
+            this.chkAnswer78164Format.Size = new System.Drawing.Size(120, 17);
+            this.chkAnswer78164Format.TabIndex = 3;
+            this.chkAnswer78164Format.Text = "ISO 7816-4 answers";
+            this.chkAnswer78164Format.UseVisualStyleBackColor = true;
+            // 
+            // btnRunScript
+            // 
+            this.btnRunScript.Enabled = false;
+            this.btnRunScript.Location = new System.Drawing.Point(456, 16);
+            this.btnRunScript.Name = "btnRunScript";
+            this.btnRunScript.Size = new System.Drawing.Size(116, 24);
+            this.btnRunScript.TabIndex = 4;
+            this.btnRunScript.Text = "Run script";
+            this.btnRunScript.UseVisualStyleBackColor = true;
+            this.btnRunScript.Click += new System.EventHandler(this.BtnRunScriptClick);
+            // 
+            // txtScript
+            // 
+            this.txtScript.AcceptsReturn = true;
+            this.txtScript.Location = new System.Drawing.Point(12, 44);
+            this.txtScript.Multiline = true;
+            this.txtScript.Name = "txtScript";
+            this.txtScript.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
+            this.txtScript.Size = new System.Drawing.Size(220, 136);
+            this.txtScript.TabIndex = 5;
+            // 
+            // rtbScriptOutput
+            // 
+            this.rtbScriptOutput.Location = new System.Drawing.Point(240, 44);
+            this.rtbScriptOutput.Name = "rtbScriptOutput";
+            this.rtbScriptOutput.ReadOnly = true;
+            this.rtbScriptOutput.Size = new System.Drawing.Size(332, 136);
+            this.rtbScriptOutput.TabIndex = 6;
+            this.rtbScriptOutput.Text = "";
+            // 
             // MainForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(590, 668);
+            this.ClientSize = new System.Drawing.Size(590, 860);
             this.Controls.Add(this.tableLayoutPanel1);
             this.Controls.Add(this.panel1);
             this.Controls.Add(this.statusStrip1);
@@ -578,6 +677,8 @@ namespace DorbeVik
             ((System.ComponentModel.ISupportInitialize)(this.VeldanixLogo)).EndInit();
             this.tableLayoutPanel1.ResumeLayout(false);
             this.groupBox4.ResumeLayout(false);
+            this.groupBox5.ResumeLayout(false);
+            this.groupBox5.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -614,6 +715,21 @@ namespace DorbeVik
         private System.Windows.Forms.Label lblOutput;
         private System.Windows.Forms.Button btnContactLessPolling;
         private System.Windows.Forms.GroupBox groupBox4;
+        private System.Windows.Forms.GroupBox groupBox5;
+        private System.Windows.Forms.CheckBox chkStopOnError;
+        private System.Windows.Forms.CheckBox chkHexFormat;
+        private System.Windows.Forms.CheckBox chkAsciiFormat;
+        private System.Windows.Forms.CheckBox chkAnswer78164Format;
+        /// <summary>
+        /// Runs txtScript on the card with ElriRo.Classes.Reader; pressed again while the script
+        /// waits for a card, it stops it.
+        /// </summary>
+        private System.Windows.Forms.Button btnRunScript;
+        private System.Windows.Forms.TextBox txtScript;
+        /// <summary>
+        /// The script's transcript, written from its thread only through setInformationFromThread.
+        /// </summary>
+        private System.Windows.Forms.RichTextBox rtbScriptOutput;
         private System.Windows.Forms.Button btnTestCommunication;
         private System.Windows.Forms.StatusStrip statusStrip1;
         private System.Windows.Forms.Label label6;

@@ -18,6 +18,8 @@ namespace DorbeVik
         private static NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
         private Reader reader;
         private Thread ReaderThread;
+        private ElriRo.Classes.Reader scriptReader;
+        private bool ScriptRunning;
         private SynchronizationContext ctx;
         private bool DebugMode;
         private bool PollingRunning;
@@ -580,6 +582,7 @@ namespace DorbeVik
 
                 this.btnTestCommunication.Text = "Disconnect";
                 this.btnContactLessPolling.Enabled = true;
+                this.btnRunScript.Enabled = true;
                 this.btnExplain.Enabled = true;
             }
             else
@@ -599,8 +602,10 @@ namespace DorbeVik
                 this.btnTestCommunication.Text = "Test communication";
                 Cursor.Current = Cursors.Default;
                 this.reader.UnConnect();
+                this.UnConnectScriptReader();
 
                 this.btnContactLessPolling.Enabled = false;
+                this.btnRunScript.Enabled = false;
                 this.btnExplain.Enabled = false;
             }
         }
@@ -612,6 +617,7 @@ namespace DorbeVik
          */
         void MainFormFormClosing(object sender, FormClosingEventArgs e)
         {
+            this.UnConnectScriptReader();
             if (this.reader != null && this.reader.IsConnected)
             {
                 this.reader.UnConnect();
@@ -653,6 +659,18 @@ namespace DorbeVik
                                 this.lblOutput.Text = uiAction.ActionString;
                                 this.lblOutput.Text += System.Environment.NewLine + uiAction.SecondActionString;
                             }
+                            break;
+                        case UiAction.ActionCode.SetSelectionColor:
+                            // Text appended from here on takes this color.
+                            this.rtbScriptOutput.SelectionStart = this.rtbScriptOutput.TextLength;
+                            this.rtbScriptOutput.SelectionColor = uiAction.ActionColor;
+                            break;
+                        case UiAction.ActionCode.AddTextToOutput:
+                            this.rtbScriptOutput.AppendText(uiAction.ActionString);
+                            break;
+                        case UiAction.ActionCode.JobFinished:
+                            this.ScriptRunning = false;
+                            this.btnRunScript.Text = "Run script";
                             break;
                         default:
                             MessageBox.Show("Thread called UI with an unknown action");
@@ -823,6 +841,76 @@ namespace DorbeVik
             // the clearing below.
             Application.DoEvents();
             this.lblOutput.Text = "";
+        }
+
+        /*
+         *
+         * Function to run the APDU script on the card, or to stop it while it waits for a card
+         * 
+         */
+        void BtnRunScriptClick(object sender, EventArgs e)
+        {
+            logger.Trace("Run script");
+
+            if (this.ScriptRunning)
+            {
+                this.scriptReader.runThread = false;
+                this.ScriptRunning = false;
+                this.btnRunScript.Text = "Run script";
+                return;
+            }
+
+            if (this.PollingRunning)
+            {
+                this.StopPolling();
+                this.PollingRunning = false;
+            }
+
+            // One script reader per connection: a replaced one would close the device from its
+            // finalizer.
+            if (this.scriptReader == null)
+            {
+                this.scriptReader = new ElriRo.Classes.Reader(this.ReaderPort);
+            }
+
+            this.scriptReader.Script = this.txtScript.Text;
+            this.scriptReader.StopOnError = this.chkStopOnError.Checked;
+            this.scriptReader.HexFormat = this.chkHexFormat.Checked;
+            this.scriptReader.AsciiFormat = this.chkAsciiFormat.Checked;
+            this.scriptReader.Answer78164Format = this.chkAnswer78164Format.Checked;
+
+            if (!this.scriptReader.Connect())
+            {
+                String error = "Error while connecting to the reader : " + this.scriptReader.LastError;
+                logger.Debug(error);
+                MessageBox.Show(error);
+                return;
+            }
+
+            this.ScriptRunning = true;
+            this.btnRunScript.Text = "Stop script";
+            ElriRo.Classes.Reader script = this.scriptReader;
+            script.runThread = true;
+            Thread scriptThread = new Thread(() => script.ReaderDialog(this));
+            scriptThread.IsBackground = true;
+            scriptThread.Start();
+            logger.Trace("Script's thread is started");
+        }
+
+        /*
+         *
+         * Stop the script's reader, which closes the device
+         * 
+         */
+        void UnConnectScriptReader()
+        {
+            if (this.scriptReader != null)
+            {
+                this.scriptReader.UnConnect();
+                this.scriptReader = null;
+            }
+            this.ScriptRunning = false;
+            this.btnRunScript.Text = "Run script";
         }
 
         /*
