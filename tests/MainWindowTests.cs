@@ -20,7 +20,18 @@ namespace DorbeVik.Tests
             Ui.SetReader(Ui.ReaderLines());
             Ui.Run(() =>
             {
-                MainForm form = Ui.Start();
+                // Started from another folder, the program still finds its own file's version.
+                string folder = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = Path.GetTempPath();
+                MainForm form;
+                try
+                {
+                    form = Ui.Start();
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = folder;
+                }
 
                 Assert.Equal("VeldaNix - DorbeVik - Version 4.00", form.Text);
                 Assert.Equal("Not connected", Ui.Status(form));

@@ -123,12 +123,9 @@ namespace DorbeVik.Tests
 
         /// <summary>
         /// Creates and shows the main window after saving port as the last one used (null: none).
-        /// SetVersionInformation reads the file named as the application domain, which is the
-        /// program's own file when it runs; here it is given a copy of DorbeVik.exe.
         /// </summary>
         public static MainForm Start(string savedPort = null)
         {
-            File.Copy("DorbeVik.exe", AppDomain.CurrentDomain.FriendlyName, true);
             SavePort(savedPort);
             MainForm form = new MainForm();
             form.Show();

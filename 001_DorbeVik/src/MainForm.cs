@@ -311,7 +311,7 @@ namespace DorbeVik
         private void SetVersionInformation()
         {
             logger.Trace("Set Version Information");
-            FileVersionInfo myFileVersionInfo = FileVersionInfo.GetVersionInfo(System.AppDomain.CurrentDomain.FriendlyName);
+            FileVersionInfo myFileVersionInfo = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location);
             String productVersion = myFileVersionInfo.ProductVersion;
 
             this.Text += " - Version " + productVersion;
@@ -620,9 +620,8 @@ namespace DorbeVik
             this.UnConnectScriptReader();
             if (this.reader != null && this.reader.IsConnected)
             {
-                this.reader.UnConnect();
                 // Asks the polling loop to end. The pause below lets it do so before Abort is
-                // used.
+                // used, and the reader is closed once the loop no longer uses it.
                 this.reader.runThread = false;
 
                 Thread.Sleep(100);
@@ -631,6 +630,7 @@ namespace DorbeVik
                 {
                     this.ReaderThread.Abort();
                 }
+                this.reader.UnConnect();
             }
         }
 
@@ -958,8 +958,10 @@ namespace DorbeVik
             {
                 // OpenSubKey returns null when the key is missing. The resulting exception, like a
                 // value that is not a string, yields the default.
-                RegistryKey key = Registry.CurrentUser.OpenSubKey("SOFTWARE\\VeldaNix\\" + Application.ProductName, false);
-                ret = (string)key.GetValue(name, default_value);
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey("SOFTWARE\\VeldaNix\\" + Application.ProductName, false))
+                {
+                    ret = (string)key.GetValue(name, default_value);
+                }
             }
             catch (Exception)
             {
@@ -979,8 +981,10 @@ namespace DorbeVik
             {
                 // CreateSubKey opens the key or creates it. Errors are ignored, so the port is
                 // simply not remembered.
-                RegistryKey key = Registry.CurrentUser.CreateSubKey("SOFTWARE\\VeldaNix\\" + Application.ProductName);
-                key.SetValue(name, value);
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey("SOFTWARE\\VeldaNix\\" + Application.ProductName))
+                {
+                    key.SetValue(name, value);
+                }
             }
             catch (Exception)
             {

@@ -27,7 +27,7 @@ namespace DorbeVik
         private bool isConnected;
 
         // thread
-        public bool runThread;
+        public volatile bool runThread;
 
         public Reader(string ComPort)
         {
@@ -292,7 +292,7 @@ namespace DorbeVik
                         uiAction.Action = UiAction.ActionCode.SetCardUid;
                         uiAction.ActionString = ArrayToHex(uid, uidLen);
 
-                        uiAction.SecondActionString = HexFormatWithSpace(getFamilyName(cardFamily));
+                        uiAction.SecondActionString = getFamilyName(cardFamily);
 
                         Form.setInformationFromThread(uiAction);
 
