@@ -90,8 +90,8 @@ namespace DorbeVik.Tests
                 Assert.Contains("Card answer is too short (1) '00B0000000\n", RunScript(form, "00B0000000\n00CA000000\n", stopOnError: true, answer78164: true));
                 Assert.Contains(" => Success", RunScript(form, "00B0000000\n"));
 
-                // ASCII shows the printable bytes and a space for each other one.
-                Assert.Contains("Received ASCII: ABC" + new string(' ', 253), RunScript(form, "00CA000000\n", ascii: true));
+                // ASCII shows the answer's printable bytes and a space for each other one.
+                Assert.Contains("Received ASCII: ABC  \n", RunScript(form, "00CA000000\n", ascii: true));
             });
         }
 

@@ -18,7 +18,7 @@ namespace ElriRo.Classes
 
         //Propriétés
         private bool isConnected;
-        public bool runThread;
+        public volatile bool runThread;
 
         //Propriétés en lecture/écriture (attributs auto dans C#)
         public string LastError { get; private set; }
@@ -346,7 +346,7 @@ namespace ElriRo.Classes
                 SetSelectionColor(Form, System.Drawing.Color.Black);
                 SendTextToOuptut(Form, "\nReceived ASCII: ");
                 SetSelectionColor(Form, currentColor);
-                SendTextToOuptut(Form, ConvertToString(CardAnswer));
+                SendTextToOuptut(Form, ConvertToString(CardAnswer, answerLength));
             }
 
             SendTextToOuptut(Form, "\n");
@@ -540,7 +540,7 @@ namespace ElriRo.Classes
                         //Carte trouvée
                         act.Action = UiAction.ActionCode.SetCardUid;
                         act.ActionString = ArrayToHex(serialNumber, sizeSerialNumber);
-                        act.SecondActionString = HexFormatWithSpace(getFamilyName(technology));
+                        act.SecondActionString = getFamilyName(technology);
                         Form.setInformationFromThread(act);
 
                         //Selection de la carte
@@ -608,11 +608,12 @@ namespace ElriRo.Classes
         /// Converti le Byte Array en String ascii
         /// </summary>
         /// <param name="array">Byte Array a convertir</param>
+        /// <param name="len">Nombre d'octets a convertir</param>
         /// <returns>String en ASCII</returns>
-        private string ConvertToString(byte[] array)
+        private string ConvertToString(byte[] array, int len)
         {
             string ret = "";
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < len; i++)
             {
                 if (isASCIIChar(array[i]))
                 {
