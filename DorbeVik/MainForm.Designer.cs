@@ -41,7 +41,7 @@ namespace DorbeVik
             this.txtDomain = new System.Windows.Forms.TextBox();
             this.rdTcp = new System.Windows.Forms.RadioButton();
             this.btnSetDebugLevel = new System.Windows.Forms.Button();
-            this.label11 = new System.Windows.Forms.Label();
+            this.lblDebugLevel = new System.Windows.Forms.Label();
             this.btnTestCommunication = new System.Windows.Forms.Button();
             this.btnActiveDebug = new System.Windows.Forms.Button();
             this.txtDebugPath = new System.Windows.Forms.TextBox();
@@ -66,8 +66,8 @@ namespace DorbeVik
             this.StatusLabel = new System.Windows.Forms.ToolStripStatusLabel();
             this.panel1 = new System.Windows.Forms.Panel();
             this.wwwVeldanix = new System.Windows.Forms.LinkLabel();
-            this.label10 = new System.Windows.Forms.Label();
-            this.label9 = new System.Windows.Forms.Label();
+            this.lblCopyright = new System.Windows.Forms.Label();
+            this.lblVersion = new System.Windows.Forms.Label();
             this.VeldanixLogo = new System.Windows.Forms.PictureBox();
             this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
             this.groupBox4 = new System.Windows.Forms.GroupBox();
@@ -148,7 +148,7 @@ namespace DorbeVik
             this.groupBox2.Controls.Add(this.txtDomain);
             this.groupBox2.Controls.Add(this.rdTcp);
             this.groupBox2.Controls.Add(this.btnSetDebugLevel);
-            this.groupBox2.Controls.Add(this.label11);
+            this.groupBox2.Controls.Add(this.lblDebugLevel);
             this.groupBox2.Controls.Add(this.btnTestCommunication);
             this.groupBox2.Controls.Add(this.btnActiveDebug);
             this.groupBox2.Controls.Add(this.txtDebugPath);
@@ -225,15 +225,15 @@ namespace DorbeVik
             this.btnSetDebugLevel.Visible = false;
             this.btnSetDebugLevel.Click += new System.EventHandler(this.BtnSetDebugLevelClick);
             // 
-            // label11
+            // lblDebugLevel
             // 
-            this.label11.AutoSize = true;
-            this.label11.Location = new System.Drawing.Point(356, 176);
-            this.label11.Name = "label11";
-            this.label11.Size = new System.Drawing.Size(70, 13);
-            this.label11.TabIndex = 12;
-            this.label11.Text = "Debug level :";
-            this.label11.Visible = false;
+            this.lblDebugLevel.AutoSize = true;
+            this.lblDebugLevel.Location = new System.Drawing.Point(356, 176);
+            this.lblDebugLevel.Name = "lblDebugLevel";
+            this.lblDebugLevel.Size = new System.Drawing.Size(70, 13);
+            this.lblDebugLevel.TabIndex = 12;
+            this.lblDebugLevel.Text = "Debug level :";
+            this.lblDebugLevel.Visible = false;
             // 
             // btnTestCommunication
             // 
@@ -402,7 +402,7 @@ namespace DorbeVik
             this.btnExplain.TabIndex = 4;
             this.btnExplain.Text = "Explain";
             this.btnExplain.UseVisualStyleBackColor = true;
-            this.btnExplain.Click += new System.EventHandler(this.Button2Click);
+            this.btnExplain.Click += new System.EventHandler(this.BtnExplainClick);
             // 
             // txtProductFeatures
             // 
@@ -458,8 +458,8 @@ namespace DorbeVik
             // panel1
             // 
             this.panel1.Controls.Add(this.wwwVeldanix);
-            this.panel1.Controls.Add(this.label10);
-            this.panel1.Controls.Add(this.label9);
+            this.panel1.Controls.Add(this.lblCopyright);
+            this.panel1.Controls.Add(this.lblVersion);
             this.panel1.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.panel1.Location = new System.Drawing.Point(0, 602);
             this.panel1.Margin = new System.Windows.Forms.Padding(5);
@@ -478,23 +478,23 @@ namespace DorbeVik
             this.wwwVeldanix.Text = "www.veldanix.com";
             this.wwwVeldanix.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.WwwVeldanixLinkClicked);
             // 
-            // label10
+            // lblCopyright
             // 
-            this.label10.AutoSize = true;
-            this.label10.Location = new System.Drawing.Point(12, 24);
-            this.label10.Name = "label10";
-            this.label10.Size = new System.Drawing.Size(42, 13);
-            this.label10.TabIndex = 3;
-            this.label10.Text = "Version";
+            this.lblCopyright.AutoSize = true;
+            this.lblCopyright.Location = new System.Drawing.Point(12, 24);
+            this.lblCopyright.Name = "lblCopyright";
+            this.lblCopyright.Size = new System.Drawing.Size(42, 13);
+            this.lblCopyright.TabIndex = 3;
+            this.lblCopyright.Text = "Version";
             // 
-            // label9
+            // lblVersion
             // 
-            this.label9.AutoSize = true;
-            this.label9.Location = new System.Drawing.Point(12, 4);
-            this.label9.Name = "label9";
-            this.label9.Size = new System.Drawing.Size(83, 13);
-            this.label9.TabIndex = 2;
-            this.label9.Text = "DorbeVik v4.00";
+            this.lblVersion.AutoSize = true;
+            this.lblVersion.Location = new System.Drawing.Point(12, 4);
+            this.lblVersion.Name = "lblVersion";
+            this.lblVersion.Size = new System.Drawing.Size(83, 13);
+            this.lblVersion.TabIndex = 2;
+            this.lblVersion.Text = "DorbeVik v4.00";
             // 
             // VeldanixLogo
             // 
@@ -704,10 +704,10 @@ namespace DorbeVik
         private System.Windows.Forms.Label label8;
         private System.Windows.Forms.ToolStripStatusLabel StatusLabel;
         private System.Windows.Forms.Button btnSetDebugLevel;
-        private System.Windows.Forms.Label label11;
+        private System.Windows.Forms.Label lblDebugLevel;
         private System.Windows.Forms.LinkLabel wwwVeldanix;
-        private System.Windows.Forms.Label label9;
-        private System.Windows.Forms.Label label10;
+        private System.Windows.Forms.Label lblVersion;
+        private System.Windows.Forms.Label lblCopyright;
         private System.Windows.Forms.Panel panel1;
         /// <summary>
         /// Written from the polling thread only through setInformationFromThread.

@@ -67,11 +67,11 @@ namespace DorbeVik
                 // -1 means nothing is selected, as while ports are still being listed.
                 if (cbSerialPorts.SelectedIndex != -1)
                 {
-                    String pnpId = cbSerialPorts.GetItemText(cbSerialPorts.SelectedItem);
+                    String portText = cbSerialPorts.GetItemText(cbSerialPorts.SelectedItem);
                     // The shown text is the key built in ListSystemComPorts.
-                    if (this.ComPortsList.ContainsKey(pnpId))
+                    if (this.ComPortsList.ContainsKey(portText))
                     {
-                        this.ReaderPort = this.ComPortsList[pnpId];
+                        this.ReaderPort = this.ComPortsList[portText];
                         return true;
                     }
                 }
@@ -119,7 +119,7 @@ namespace DorbeVik
          * Show explaination for the features read from the reader
          *
          */
-        void Button2Click(object sender, EventArgs e)
+        void BtnExplainClick(object sender, EventArgs e)
         {
             logger.Trace("Explain features");
             FeaturesList dlg = new FeaturesList();
@@ -138,17 +138,17 @@ namespace DorbeVik
 
             int index = 0;
             int defaultIndex = 0;
-            String realPort = "";
+            String portText = "";
 
             List<Win32DeviceMgmt.DeviceInfo> list = Win32DeviceMgmt.GetAllCOMPorts();
             foreach (Win32DeviceMgmt.DeviceInfo info in list)
             {
-                realPort = info.name + " : " + info.decsription;
+                portText = info.name + " : " + info.description;
                 // The key is the text shown in the combo box and the value is the bare port name,
                 // e.g. "COM3 : USB Serial Port" maps to "COM3". Add throws on a repeated key, so
                 // this list is built only once per form.
-                this.ComPortsList.Add(realPort, info.name);
-                this.cbSerialPorts.Items.Add(realPort);
+                this.ComPortsList.Add(portText, info.name);
+                this.cbSerialPorts.Items.Add(portText);
 
                 if (!String.IsNullOrEmpty(this.defaultComPort) && info.name.Equals(this.defaultComPort)) 
                 {
@@ -316,9 +316,9 @@ namespace DorbeVik
 
             this.Text += " - Version " + productVersion;
             this.StatusLabel.Text = "Not connected";
-            this.label9.Text = "DorbeVik v" + productVersion;
+            this.lblVersion.Text = "DorbeVik v" + productVersion;
 
-            label10.Text = this.GetAssemblyAttribute<AssemblyCopyrightAttribute>(a => a.Copyright);
+            lblCopyright.Text = this.GetAssemblyAttribute<AssemblyCopyrightAttribute>(a => a.Copyright);
         }
 
         /*
@@ -701,7 +701,7 @@ namespace DorbeVik
             }
 
             this.btnSetDebugLevel.Visible = this.DebugMode;
-            this.label11.Visible = this.DebugMode;
+            this.lblDebugLevel.Visible = this.DebugMode;
             this.cbDebugLevel.Visible = this.DebugMode;
         }
 

@@ -265,7 +265,7 @@ namespace DorbeVik
                     
                     short ret;
                     // Parameters necessary for function 'Find' 
-                    ushort subscript = 0xffff;
+                    ushort wantedFamilies = 0xffff;
 
                     ushort cardFamily = 0;
 
@@ -279,7 +279,7 @@ namespace DorbeVik
                     // The first argument has all 16 bits set, the width of the family word decoded
                     // by getFamilyName. ArrayToHex then reads only as many bytes as Find leaves in
                     // uidLen.
-                    ret = SPROX.Find(subscript, ref cardFamily, uid, ref uidLen, uidAndAtr, ref uidAndAtrLen);
+                    ret = SPROX.Find(wantedFamilies, ref cardFamily, uid, ref uidLen, uidAndAtr, ref uidAndAtrLen);
 
                     uiAction.ActionString = "";
                     uiAction.SecondActionString = "";

@@ -16,7 +16,7 @@ namespace DorbeVik
             /// Port name as the reader API opens it, e.g. "COM3" or "/dev/ttyS0".
             /// </summary>
             public string name;
-            public string decsription;
+            public string description;
         }
 
         public static List<DeviceInfo> GetAllCOMPorts()
@@ -26,7 +26,7 @@ namespace DorbeVik
             {
                 DeviceInfo info = new DeviceInfo();
                 info.name = port;
-                info.decsription = GetDescription(port);
+                info.description = GetDescription(port);
                 list.Add(info);
             }
             return list;

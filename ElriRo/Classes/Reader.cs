@@ -259,7 +259,7 @@ namespace ElriRo.Classes
             Form.setInformationFromThread(act);
         }
 
-        private void SendTextToOuptut(MainForm Form, string text)
+        private void SendTextToOutput(MainForm Form, string text)
         {
             UiAction act = new UiAction();
             act.Action = UiAction.ActionCode.AddTextToOutput;
@@ -297,7 +297,7 @@ namespace ElriRo.Classes
             //Too short answer
             if (answerLength < 2 && Answer78164Format)
             {
-                SendTextToOuptut(Form, "\nCard answer is too short ("+answerLength.ToString("d")+") '" + cmd.ToUpper() + "\n");
+                SendTextToOutput(Form, "\nCard answer is too short ("+answerLength.ToString("d")+") '" + cmd.ToUpper() + "\n");
                 if (StopOnError)
                 {
                     return ERROR_STOP;
@@ -320,13 +320,13 @@ namespace ElriRo.Classes
                 currentColor = System.Drawing.Color.Green;
                 cardAnswerHex = ArrayToHex(CardAnswer, answerLength, false);
                 SetSelectionColor(Form, currentColor);
-                SendTextToOuptut(Form, "\n => Success\n");
+                SendTextToOutput(Form, "\n => Success\n");
             }
             else
             {
                 currentColor = System.Drawing.Color.Red;
                 SetSelectionColor(Form, currentColor);
-                SendTextToOuptut(Form, "\n => Error : " + SpringProxAPI.SPROX.GetErrorMessage(cardAnswerCode));
+                SendTextToOutput(Form, "\n => Error : " + SpringProxAPI.SPROX.GetErrorMessage(cardAnswerCode));
             }
 
             //Output in HEX requested
@@ -335,21 +335,21 @@ namespace ElriRo.Classes
                 // The colour is set before each label and value so the label shows in black and
                 // the bytes in the status colour.
                 SetSelectionColor(Form, System.Drawing.Color.Black);
-                SendTextToOuptut(Form, "\nReceived HEX: ");
+                SendTextToOutput(Form, "\nReceived HEX: ");
                 SetSelectionColor(Form, currentColor);
-                SendTextToOuptut(Form, HexFormatWithSpace(cardAnswerHex));
+                SendTextToOutput(Form, HexFormatWithSpace(cardAnswerHex));
             }
 
             //Output in ASCII requested
             if (AsciiFormat)
             {
                 SetSelectionColor(Form, System.Drawing.Color.Black);
-                SendTextToOuptut(Form, "\nReceived ASCII: ");
+                SendTextToOutput(Form, "\nReceived ASCII: ");
                 SetSelectionColor(Form, currentColor);
-                SendTextToOuptut(Form, ConvertToString(CardAnswer, answerLength));
+                SendTextToOutput(Form, ConvertToString(CardAnswer, answerLength));
             }
 
-            SendTextToOuptut(Form, "\n");
+            SendTextToOutput(Form, "\n");
             
             //Error managment
             if(!success)
@@ -370,9 +370,9 @@ namespace ElriRo.Classes
         private void InformScriptStart(MainForm Form)
         {
             SetSelectionColor(Form, System.Drawing.Color.Black);
-            SendTextToOuptut(Form, "-----------------------------\n");
-            SendTextToOuptut(Form, "Beginning Script Execution...\n");
-            SendTextToOuptut(Form, "-----------------------------\n");
+            SendTextToOutput(Form, "-----------------------------\n");
+            SendTextToOutput(Form, "Beginning Script Execution...\n");
+            SendTextToOutput(Form, "-----------------------------\n");
         }
 
         /// <summary>
@@ -408,14 +408,14 @@ namespace ElriRo.Classes
 
                         //Envoie le APDU à la carte
                         SetSelectionColor(Form, System.Drawing.Color.Black);
-                        SendTextToOuptut(Form, "\nSending : ");
+                        SendTextToOutput(Form, "\nSending : ");
                         SetSelectionColor(Form, System.Drawing.Color.Blue);
 
                         //Verifie la longueur de la commande
                         if(command.Length % 2 != 0)
                         {
                             SetSelectionColor(Form, System.Drawing.Color.Red);
-                            SendTextToOuptut(Form, "\nError, problem with the length of your APDU, verify your code : " + command.ToUpper() + "\n");
+                            SendTextToOutput(Form, "\nError, problem with the length of your APDU, verify your code : " + command.ToUpper() + "\n");
                             if (StopOnError)
                             {
                                 return false;
@@ -430,7 +430,7 @@ namespace ElriRo.Classes
                         }
 
                         // HexFormatWithSpace only groups uppercase digits, hence ToUpper.
-                        SendTextToOuptut(Form, HexFormatWithSpace(command.ToUpper()));
+                        SendTextToOutput(Form, HexFormatWithSpace(command.ToUpper()));
 
                         try
                         {
@@ -447,7 +447,7 @@ namespace ElriRo.Classes
                             {
                                 //display result
                                 SetSelectionColor(Form, System.Drawing.Color.Red);
-                                SendTextToOuptut(Form, "\nError, " + SpringProxAPI.SPROX.GetErrorMessage(cardAnswerCode) + ". Error code :  " + cardAnswerCode + "\n");
+                                SendTextToOutput(Form, "\nError, " + SpringProxAPI.SPROX.GetErrorMessage(cardAnswerCode) + ". Error code :  " + cardAnswerCode + "\n");
 
                                 //Error management
                                 if (StopOnError)
@@ -483,7 +483,7 @@ namespace ElriRo.Classes
                         catch (FormatException fe)
                         {
                             SetSelectionColor(Form, System.Drawing.Color.Red);
-                            SendTextToOuptut(Form, "\n" + fe.Message + " " + command.ToUpper() + "\n");
+                            SendTextToOutput(Form, "\n" + fe.Message + " " + command.ToUpper() + "\n");
                             if (StopOnError)
                             {
                                 return false;
@@ -500,7 +500,7 @@ namespace ElriRo.Classes
                 }
             }
 
-            SendTextToOuptut(Form, "\n\n");
+            SendTextToOutput(Form, "\n\n");
             return true;
         }
 
@@ -521,14 +521,14 @@ namespace ElriRo.Classes
                     short ret;
                     // All sixteen family bits are set, so Find may report any family, not only ISO
                     // 14443 A and B.
-                    ushort cardFamily = 0xFFFF; //Any type of card between ISO14443 A and B
+                    ushort wantedFamilies = 0xFFFF; //Any type of card between ISO14443 A and B
                     ushort technology = 0; //Answer var
                     byte[] serialNumber = new byte[16]; //Answer var
                     // In/out like the buffer length above: capacity on entry, serial number length
                     // on return.
                     byte sizeSerialNumber = 16; //Answer var
 
-                    ret = SpringProxAPI.SPROX.Find(cardFamily, ref technology, serialNumber, ref sizeSerialNumber);
+                    ret = SpringProxAPI.SPROX.Find(wantedFamilies, ref technology, serialNumber, ref sizeSerialNumber);
                     
                     //Variable pour affichage UI des résultats de recherche de carte
                     act.ActionString = "";
@@ -557,7 +557,7 @@ namespace ElriRo.Classes
                         }
                         else
                         {
-                            SendTextToOuptut(Form, LastError);
+                            SendTextToOutput(Form, LastError);
                         }
 
                         //Deselection de la carte
