@@ -257,9 +257,7 @@ namespace DorbeVik
                 {
                     UiAction uiAction = new UiAction();
 
-                    DateTime d = DateTime.Now;
-
-                    logger.Trace("Loop in the thread - " + d.ToString());
+                    logger.Trace("Loop in the thread - " + DateTime.Now.ToString());
 
                     // get UID card from Reader
                     
@@ -303,7 +301,7 @@ namespace DorbeVik
                         // Errors reuse SetCardUid with the driver's message as text and an empty
                         // family string.
                         uiAction.Action = UiAction.ActionCode.SetCardUid;
-                        uiAction.ActionString = SPROX.GetErrorMessage((short)ret);
+                        uiAction.ActionString = SPROX.GetErrorMessage(ret);
 
                         logger.Debug("Problem while communication : " + uiAction.ActionString);
 
@@ -491,12 +489,9 @@ namespace DorbeVik
 
         private string HexFormatWithSpace(string text)
         {
-            // X8 has no effect on a string argument, so s equals text.
-            string s = String.Format("{0:X8}", text);
-
             // Adds a space after each uppercase hex pair not at the end, e.g. "A1B2C3" becomes "A1
             // B2 C3".
-            return Regex.Replace(s, "([0-9A-F]{2})(?!$)", "$1 ");
+            return Regex.Replace(text, "([0-9A-F]{2})(?!$)", "$1 ");
         }
 	}
 }

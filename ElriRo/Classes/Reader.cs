@@ -284,8 +284,7 @@ namespace ElriRo.Classes
         private byte[] ConvertCommandToApdu(string command)
         {
             byte[] APDU = new byte[command.Length / 2];
-            ushort lengthApdu = (ushort)APDU.Length;
-            if (!HexToArray(ref APDU, command, lengthApdu, false))
+            if (!HexToArray(ref APDU, command, APDU.Length, false))
             {
                 throw new FormatException("Command's format is incorrect");
             }
@@ -514,8 +513,7 @@ namespace ElriRo.Classes
                 {
                     UiAction act = new UiAction();
 
-                    System.DateTime debugDate = System.DateTime.Now;
-                    System.Diagnostics.Trace.WriteLine("Loop in the thread - " + debugDate.ToString());
+                    System.Diagnostics.Trace.WriteLine("Loop in the thread - " + System.DateTime.Now.ToString());
 
                     //Recherche de carte
                     short ret;
@@ -635,10 +633,8 @@ namespace ElriRo.Classes
         /// <returns>Résultat converti</returns>
         private byte h2b(char h1, char h2)
         {
-            byte res = 0;
             // High nibble first: '4','1' gives (4 << 4) + 1 = 0x41.
-            res = (byte)(((h2q(h1) << 0x04) + h2q(h2)));
-            return res;
+            return (byte)((h2q(h1) << 0x04) + h2q(h2));
         }
 
         private byte h2q(char h)
@@ -728,10 +724,9 @@ namespace ElriRo.Classes
         /// </summary>
         private string HexFormatWithSpace(string text)
         {
-            // A string does not take the X8 format, so text passes through unchanged. The regex
-            // adds a space after each uppercase pair except the last: "00A40400" becomes "00 A4 04
+            // Adds a space after each uppercase pair except the last: "00A40400" becomes "00 A4 04
             // 00".
-            return System.Text.RegularExpressions.Regex.Replace(String.Format("{0:X8}", text), "([0-9A-F]{2})(?!$)", "$1 ");
+            return System.Text.RegularExpressions.Regex.Replace(text, "([0-9A-F]{2})(?!$)", "$1 ");
         }
 
         #endregion tools
